@@ -1,0 +1,18 @@
+using JaltaNor.Interfaces;
+using JaltaNor.DAL.Context;
+using JaltaNor.DAL.Entities;
+using JaltaNor.DAL.ExternalData;
+
+#nullable enable annotations
+
+namespace JaltaNor.DAL;
+
+/// <summary>
+/// Repository for tracks; relies entirely on the generic base behaviour.
+/// </summary>
+internal class TracksRepository : DbRepository<Track>
+{
+    public TracksRepository(LeagueDb db, IExternalDataProvider externalDataProvider, Repositories.DbConcentrator dbConcentrator) : base(db, externalDataProvider, dbConcentrator)
+    {
+    }
+}
