@@ -12,6 +12,7 @@ using JaltaNor.FlexRenderer.Models;
 using JaltaNor.FlexRenderer.Models.Base;
 using JaltaNor.FlexRenderer.Models.BlockOptions;
 using JaltaNor.FlexRenderer.Services;
+using TextOptions = SixLabors.Fonts.TextOptions;
 
 namespace JaltaNor.FlexRenderer
 {

@@ -11,14 +11,17 @@ namespace JaltaNor.FlexRenderer
     /// </summary>
     internal static class ValueExtensions
     {
-        public static string ResolveString(this object obj, Block block, bool isResolveExpressions = true, bool isResolveLocalization = true)
+        /// <summary>
+        /// resolveObjectMembers: whether [key] members of the localization table are put in.
+        /// </summary>
+        public static string ResolveString(this object obj, Block? block = null, bool isResolveExpressions = true, bool resolveObjectMembers = true)
         {
             obj = DataResolver.ResolveComponentContext(obj, block?.ComponentContext);
 
-            return DataResolver.ResolveString(obj, block?.DataContext, isResolveExpressions, isResolveLocalization);
+            return DataResolver.ResolveString(obj, block?.DataContext, isResolveExpressions, resolveObjectMembers);
         }
 
-        public static int? ResolveInt(this object obj, Block block)
+        public static int? ResolveInt(this object obj, Block? block = null)
         {
             obj = DataResolver.ResolveComponentContext(obj, block?.ComponentContext);
 
@@ -28,28 +31,28 @@ namespace JaltaNor.FlexRenderer
         /// <summary>
         /// Like ResolveInt, but it does not allow the value to come from a data source.
         /// </summary>
-        public static int? ResolveIntSize(this object obj, Block block)
+        public static int? ResolveIntSize(this object obj, Block? block = null)
         {
             obj = DataResolver.ResolveComponentContext(obj, block?.ComponentContext);
 
             return DataResolver.ResolveInt(obj, block?.DataContext, isAllowDataSource: false);
         }
 
-        public static bool? ResolveBool(this object obj, Block block)
+        public static bool? ResolveBool(this object obj, Block? block = null)
         {
             obj = DataResolver.ResolveComponentContext(obj, block?.ComponentContext);
 
             return DataResolver.ResolveBool(obj, block?.DataContext);
         }
 
-        public static Color? ResolveColor(this object obj, Block block)
+        public static Color? ResolveColor(this object obj, Block? block = null)
         {
             obj = DataResolver.ResolveComponentContext(obj, block?.ComponentContext);
 
             return DataResolver.ResolveColor(obj, block?.DataContext);
         }
 
-        public static bool IsSizeStretch(this object obj, Block block)
+        public static bool IsSizeStretch(this object obj, Block? block = null)
         {
             obj = DataResolver.ResolveComponentContext(obj, block?.ComponentContext);
 

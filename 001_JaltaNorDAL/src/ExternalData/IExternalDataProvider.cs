@@ -7,6 +7,10 @@ namespace JaltaNor.DAL.ExternalData;
 /// <summary>
 /// Интерфейс провайдера получения/сохранения внешних данных
 /// </summary>
+/// <remarks>
+/// Import needs T to derive from Entity and have a parameterless constructor. Export places no
+/// constraint on T.
+/// </remarks>
 public interface IExternalDataProvider
 {
     /// <summary>
@@ -29,5 +33,6 @@ public interface IExternalDataProvider
     /// <summary>
     /// выгрузка стартовых данных в указанный файл
     /// </summary>
+    /// <remarks>Unlike import, the file path here is optional.</remarks>
     Task ExportExternalDataToFileAsync<T>(T entityObject, IList<T> data, string? fileFullPath = null, JsonSerializerOptions? options = null);
 }

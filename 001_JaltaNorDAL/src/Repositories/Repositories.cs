@@ -3,7 +3,6 @@ using Microsoft.EntityFrameworkCore;
 using JaltaNor.DAL.Context;
 using JaltaNor.DAL.Entities;
 using JaltaNor.DAL.ExternalData;
-using JaltaNor.Interfaces.Models;
 namespace JaltaNor.DAL.Repositories;
 
 /// <summary>

@@ -9,6 +9,7 @@ using System.IO;
 
 using System.Text.Json.Serialization;
 using JaltaNor.SharedLibrary.Utils;
+using TextOptions = JaltaNor.FlexRenderer.Models.BlockOptions.TextOptions;
 
 namespace JaltaNor.FlexRenderer.Models
 {
@@ -1527,6 +1528,7 @@ namespace JaltaNor.FlexRenderer.Models
         /// </summary>
         private void InitChild(Block child)
         {
+            child.ParentBlock = this;
             child.DataContext = DataContext;
             child.ComponentContext = ComponentContext;
             child.Init();
@@ -1536,7 +1538,7 @@ namespace JaltaNor.FlexRenderer.Models
         /// from the current layer, then the block's own user options. Each layer overrides the one
         /// before.
         /// </summary>
-        internal static T InitOptions<T>(T defaultOpt, T userOpt, string externName) where T : BlockOptions
+        internal static T InitOptions<T>(T defaultOpt, T userOpt, string externName) where T : Base.BlockOptions
         {
             T externalOpt = default(T);
             // If the external name is null or empty, no lookup is done and only the user options

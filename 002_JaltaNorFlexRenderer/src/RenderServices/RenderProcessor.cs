@@ -2,7 +2,6 @@ using JaltaNor.FlexRenderer.Models.Base;
 using JaltaNor.FlexRenderer.Models;
 using JaltaNor.FlexRenderer.Services;
 using JaltaNor.FlexRenderer.Services.DataConverters;
-using JaltaNor.SharedLibrary.Events;
 using JaltaNor.SharedLibrary.Models;
 using JaltaNor.SharedLibrary.ObjectManager;
 using SixLabors.ImageSharp;

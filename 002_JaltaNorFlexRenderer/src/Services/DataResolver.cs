@@ -9,7 +9,6 @@ using JaltaNor.FlexRenderer.Models.Base;
 using JaltaNor.FlexRenderer.Models.RenderObjects;
 using JaltaNor.FlexRenderer.Models.RenderObjects.Penalties;
 using JaltaNor.FlexRenderer.Models.RenderObjects.Statistcs;
-using JaltaNor.SharedLibrary.Services;
 using JaltaNor.DAL;
 using SixLabors.Fonts;
 using SixLabors.ImageSharp;
@@ -537,7 +536,11 @@ namespace JaltaNor.FlexRenderer.Services
             return variable;
         }
 
-        public static int? ResolveInt(object? obj, BlockDataContext? blockDataContext, bool isStrict = false)
+        /// <summary>
+        /// Without isAllowDataSource, expressions are resolved without the block's data item, so
+        /// {Item...} cannot give the value.
+        /// </summary>
+        public static int? ResolveInt(object? obj, BlockDataContext? blockDataContext, bool isStrict = false, bool isAllowDataSource = true)
         {
             if (obj == null)
                 return null;
@@ -564,7 +567,7 @@ namespace JaltaNor.FlexRenderer.Services
                 value = GetFromJsonElementString(jsonVal, false);
 
 
-            value = ResolveString(value, blockDataContext);
+            value = ResolveString(value, isAllowDataSource ? blockDataContext : null);
 
             if (string.IsNullOrEmpty(value))
                 return null;

@@ -1,6 +1,5 @@
 using JaltaNor.FlexRenderer.Models.Base;
 using JaltaNor.FlexRenderer.Services;
-using JaltaNor.SharedLibrary.Extensions.CollectionExtensions;
 using SixLabors.ImageSharp;
 using System;
 using System.Collections;
@@ -10,7 +9,6 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
-using JaltaNor.SharedLibrary.ObjectsComparing;
 
 namespace JaltaNor.FlexRenderer.Models.BlockOptions;
 /// <summary>
@@ -191,7 +189,7 @@ internal class ItemStackOptions : global::JaltaNor.FlexRenderer.Models.Base.Bloc
 
         if (!string.IsNullOrEmpty(CollectionPart))
         {
-            var collectionPartParams = RenderHelpers.ResolveCollectionPart(CollectionPart);
+            (int part, int total) collectionPartParams = RenderHelpers.ResolveCollectionPart(CollectionPart);
 
             // Integer division, so the last part takes the remainder. For example, 10 items in 3
             // parts gives 3, 3 and 4.
@@ -230,6 +228,7 @@ internal class ItemStackOptions : global::JaltaNor.FlexRenderer.Models.Base.Bloc
                 // Each item gets its own deep clone, so no template state is shared across
                 // threads.
                 var cloneBlock = ItemTemplate.GetDeepClone();
+                cloneBlock.ParentBlock = block;
                 cloneBlock.DataContext = new BlockDataContext()
                 {
                     CurrentItemIndex = i,
@@ -245,6 +244,7 @@ internal class ItemStackOptions : global::JaltaNor.FlexRenderer.Models.Base.Bloc
             for(var i = 0; i < collection.Count; i++)
             {
                 var cloneBlock = ItemTemplate.GetDeepClone();
+                cloneBlock.ParentBlock = block;
                 cloneBlock.DataContext = new BlockDataContext()
                 {
                     CurrentItemIndex = i,

@@ -1,4 +1,5 @@
 using System.Text.Json.Serialization;
+using JaltaNor.FlexRenderer.Models.Base;
 
 namespace JaltaNor.FlexRenderer.Models.BlockOptions
 {

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Text.Json.Serialization;
 using JaltaNor.FlexRenderer.Models.Base;
-using JaltaNor.FlexRenderer.Models.Render;
 using JaltaNor.FlexRenderer.Services;
 using SixLabors.Fonts;
 
@@ -242,7 +241,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
             // also takes the remainder. Example: 10 rows in 3 parts gives 3, 3 and 4.
             if (!string.IsNullOrEmpty(CollectionPart))
             {
-                var parts = RenderHelpers.ResolveCollectionPart(CollectionPart);
+                (int PartIndex, int PartCount) parts = RenderHelpers.ResolveCollectionPart(CollectionPart);
 
                 var countPerPart = (collection.Count / parts.PartCount);
 
@@ -289,6 +288,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
                     {
                         // Each column needs its own clone, because the template is mutated.
                         var header = HeaderTemplate.GetDeepClone();
+                        header.ParentBlock = block;
 
                         UpdateHeaderText(header, col.Header);
 
@@ -371,6 +371,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
                         {
 
                             var header = col.MultiColumnHeaderTemplate.GetDeepClone();
+                            header.ParentBlock = block;
                             header.DataContext = new Base.BlockDataContext()
                             {
                                 CurrentItem = multiColItem,
@@ -477,6 +478,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
                     if ((col.ItemTemplate != null) && (col.IsMultiColumn == false))
                     {
                         var cell = col.ItemTemplate.GetDeepClone();
+                        cell.ParentBlock = block;
                         rowDc.CurrentColumnIndex = col.Index;
                         cell.DataContext = rowDc;
 
@@ -522,6 +524,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
 
 
                         var cell = col.ItemTemplate.GetDeepClone();
+                        cell.ParentBlock = block;
                         cell.DataContext = new Base.BlockDataContext()
                         {
                             CurrentItem = multiColItem,

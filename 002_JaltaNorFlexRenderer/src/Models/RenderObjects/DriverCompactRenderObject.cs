@@ -1,4 +1,3 @@
-using JaltaNor.DAL.Entities.Standings;
 using JaltaNor.FlexRenderer.Models.Base;
 using System.Text.Json.Serialization;
 

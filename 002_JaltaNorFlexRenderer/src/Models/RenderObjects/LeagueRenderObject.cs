@@ -1,7 +1,4 @@
-using JaltaNor.DAL.Entities.Seasons;
-using JaltaNor.DAL.Entities.Teams;
 using JaltaNor.FlexRenderer.Models.Base;
-using JaltaNor.FlexRenderer.Tools;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.Drawing.Processing;
 using System.Text.Json.Serialization;

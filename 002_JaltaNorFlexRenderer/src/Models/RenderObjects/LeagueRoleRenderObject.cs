@@ -1,5 +1,4 @@
 using JaltaNor.DAL.Entities;
-using JaltaNor.FlexRenderer.Infers;
 using JaltaNor.FlexRenderer.Models.Base;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.PixelFormats;

@@ -1,5 +1,3 @@
-using JaltaNor.DAL.Entities.Seasons;
-using JaltaNor.DAL.Entities.Teams;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
 

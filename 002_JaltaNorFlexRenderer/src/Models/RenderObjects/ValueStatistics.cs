@@ -1,7 +1,5 @@
 using JaltaNor.DAL.Entities.Base;
 using JaltaNor.FlexRenderer.Models.Base;
-using JaltaNor.FlexRenderer.Tools;
-using JaltaNor.SharedLibrary.Converters;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,7 +88,7 @@ namespace JaltaNor.FlexRenderer.Models.RenderObjects
                     return ValueStatisticsType.Rating;
                 case DataValueType.Separator:
                     return ValueStatisticsType.Separator;
-                case DataValueType.Stint:
+                case DataValueType.Stints:
                     return ValueStatisticsType.Stints;
                 case DataValueType.String:
                     return ValueStatisticsType.String;

@@ -1,6 +1,5 @@
 using JaltaNor.DAL.Entities.Base;
 using JaltaNor.FlexRenderer.Models.Base;
-using JaltaNor.FlexRenderer.Tools;
 using System;
 using System.Text.Json.Serialization;
 

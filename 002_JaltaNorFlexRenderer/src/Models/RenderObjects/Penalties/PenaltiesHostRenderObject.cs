@@ -1,5 +1,3 @@
-using JaltaNor.DAL.Entities.Drivers;
-using JaltaNor.DAL.Entities.Events;
 using JaltaNor.FlexRenderer.Models.Base;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;

@@ -1,4 +1,3 @@
-using JaltaNor.DAL.Entities.Drivers;
 using JaltaNor.FlexRenderer.Models.Base;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;

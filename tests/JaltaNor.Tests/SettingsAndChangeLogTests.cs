@@ -1,0 +1,71 @@
+using JaltaNor.DAL.Entities;
+using JaltaNor.DAL.Repositories;
+using JaltaNor.DAL.SettingsStore;
+using JaltaNor.Interfaces;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace JaltaNor.Tests;
+
+/// <summary>
+/// D2: LeagueSettingsBundle over the registered settings store. D4: DatabaseChangesRepository.
+/// </summary>
+public class SettingsAndChangeLogTests
+{
+    [Fact]
+    public async Task SettingsBundleGivesDefaultsThenSavedValuesAlsoToANewStore()
+    {
+        using var host = new LeagueHost();
+        var bundle = new LeagueSettingsBundle(host.Services.GetRequiredService<ISettingsStore<LeagueSetting>>());
+
+        Assert.Equal((string.Empty, 20, true, null), (bundle.LeagueName, bundle.StandingsMaxDrivers, bundle.IsStandingsShowReserves, bundle.LeagueLogo));
+
+        bundle.LeagueFullName = "Example League";
+        bundle.RenderOutputQuality = 70;
+        bundle.IsLineupsRenderReserves = true;
+        bundle.LeagueLogo = new byte[] { 1, 2, 3 };
+        var leagueId = bundle.LeagueId;
+        Assert.True(Guid.TryParse(leagueId, out _));
+        Assert.Equal(leagueId, bundle.LeagueId);
+
+        // A store of another host on the same database has its own cache and context, so what it
+        // reads shows that the writes reached the database.
+        (string, int, bool, byte[]?, string) Stored()
+        {
+            using var other = new LeagueHost(host.DatabaseName);
+            var fresh = new LeagueSettingsBundle(other.Services.GetRequiredService<ISettingsStore<LeagueSetting>>());
+            return (fresh.LeagueFullName, fresh.RenderOutputQuality, fresh.IsLineupsRenderReserves, fresh.LeagueLogo, fresh.LeagueId);
+        }
+        await LeagueHost.WaitUntil(() => Stored() is var s && s.Item1 != string.Empty && s.Item3 && s.Item4 != null && s.Item5 == leagueId);
+        var stored = Stored();
+        Assert.Equal(("Example League", 70, true, leagueId), (stored.Item1, stored.Item2, stored.Item3, stored.Item5));
+        Assert.Equal(new byte[] { 1, 2, 3 }, stored.Item4);
+
+        bundle.LeagueLogo = null;
+        Assert.Null(bundle.LeagueLogo);
+        await LeagueHost.WaitUntil(() => Stored().Item4 == null);
+    }
+
+    [Fact]
+    public async Task ChangeLogListsNewestFirstAndAltVersionReachesLaterChanges()
+    {
+        using var host = new LeagueHost();
+        var nations = host.Repo<Nation>();
+        var changes = host.Services.GetRequiredService<DatabaseChangesRepository>();
+        Assert.Null(await changes.GetLastChangeAsync());
+
+        foreach (var name in new[] { "A", "B", "C" })
+            await nations.AddAsync(new Nation { Name = name }, LeagueHost.Change());
+
+        var items = await changes.GetItemsAsync();
+        Assert.Equal(items.Select(c => c.Id).OrderByDescending(id => id), items.Select(c => c.Id));
+        Assert.Equal(items.First().Id, (await changes.GetLastChangeAsync())!.Id);
+        Assert.Equal(items.Take(2).Select(c => c.Id), (await changes.GetLastChangesAsync(2)).Select(c => c.Id));
+
+        await changes.IncreaseAltVersion();
+        await nations.AddAsync(new Nation { Name = "D" }, LeagueHost.Change());
+
+        var versions = host.Db.DatabaseChanges.AsNoTracking().OrderBy(c => c.Id).Select(c => c.AltVersion).ToList();
+        Assert.Equal(new[] { 0, 0, 1, 1 }, versions);
+    }
+}
