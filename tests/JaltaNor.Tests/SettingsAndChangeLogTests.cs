@@ -33,8 +33,11 @@ public class SettingsAndChangeLogTests
         (string, int, bool, byte[]?, string) Stored()
         {
             using var other = new LeagueHost(host.DatabaseName);
-            var fresh = new LeagueSettingsBundle(other.Services.GetRequiredService<ISettingsStore<LeagueSetting>>());
-            return (fresh.LeagueFullName, fresh.RenderOutputQuality, fresh.IsLineupsRenderReserves, fresh.LeagueLogo, fresh.LeagueId);
+            var store = other.Services.GetRequiredService<ISettingsStore<LeagueSetting>>();
+            var fresh = new LeagueSettingsBundle(store);
+            // LeagueId is read from the store, since the bundle would create and save one.
+            return (fresh.LeagueFullName, fresh.RenderOutputQuality, fresh.IsLineupsRenderReserves, fresh.LeagueLogo,
+                store.GetSetting(nameof(fresh.LeagueId), string.Empty));
         }
         await LeagueHost.WaitUntil(() => Stored() is var s && s.Item1 != string.Empty && s.Item3 && s.Item4 != null && s.Item5 == leagueId);
         var stored = Stored();
