@@ -51,6 +51,8 @@ namespace SixLabors.ImageSharp.Drawing.Processing
 
     public static class DrawingExtensions
     {
+        private static readonly object TextLayoutLock = new();
+
         public static IImageProcessingContext Fill(this IImageProcessingContext source, Color color)
             => source.Fill(new DrawingOptions(), color);
 
@@ -77,7 +79,10 @@ namespace SixLabors.ImageSharp.Drawing.Processing
         public static IImageProcessingContext DrawText(this IImageProcessingContext source, TextOptions textOptions, string text, Color color)
         {
             var outlines = new GlyphOutlineCollector();
-            TextRenderer.RenderTextTo(outlines, text, textOptions);
+            // Text is laid out one call at a time: concurrent layouts of one font by SixLabors.Fonts
+            // were seen to leave wrong line metrics behind for every later measurement.
+            lock (TextLayoutLock)
+                TextRenderer.RenderTextTo(outlines, text, textOptions);
             return source.ApplyProcessor(new CoverageProcessor(new GraphicsOptions(), color, outlines.Figures));
         }
     }

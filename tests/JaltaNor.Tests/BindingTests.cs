@@ -85,7 +85,7 @@ public class BindingTests
         using var longImage = Image.Load<Rgba32>(longFile);
         Assert.Equal(new Rgba32(0x1E, 0x2A, 0x3A), image[1, 1]);
         Assert.True(Count(image, White) > 100);
-        Assert.True(image.Height > 40 && longImage.Height == image.Height);
+        Assert.True(image.Height > 40 && longImage.Height == image.Height, $"{image.Width}x{image.Height} {longImage.Width}x{longImage.Height}");
         Assert.True(longImage.Width > image.Width + 150);
     }
 

@@ -57,7 +57,7 @@ public class BlockDrawingTests
         Assert.Equal(100, wrappedImage.Width);
         Assert.True(wrappedImage.Height > 3 * 20);
         Assert.Equal(120, shortenedImage.Width);
-        Assert.True(shortenedImage.Height < 30);
+        Assert.True(shortenedImage.Height < 30, $"{shortenedImage.Height} {wrappedImage.Height}");
         Assert.True(Count(shortenedImage, Green) > 30);
         Assert.Equal(0, Count(shortenedImage, White));
     }
