@@ -18,7 +18,26 @@ internal class LeagueSettingsRepository : DbRepository<LeagueSetting>
     {
     }
 
+    /// <summary>
+    /// Held from the look-up by name to the end of the insert or update, so a second write of the
+    /// same name waits and then updates the row the first one inserted.
+    /// </summary>
+    private static readonly SemaphoreSlim _upsertLock = new SemaphoreSlim(1);
+
     public override async Task AddOrUpdateAsync(LeagueSetting item, DatabaseChangeDetails? changeDetails, CancellationToken cancellationToken = default)
+    {
+        await _upsertLock.WaitAsync(cancellationToken).ConfigureAwait(false);
+        try
+        {
+            await UpsertAsync(item, changeDetails, cancellationToken);
+        }
+        finally
+        {
+            _upsertLock.Release();
+        }
+    }
+
+    private async Task UpsertAsync(LeagueSetting item, DatabaseChangeDetails? changeDetails, CancellationToken cancellationToken)
     {
         // Rejected before taking the shared semaphore, so a null item never holds the lock.
         if (item == null) throw new ArgumentNullException((nameof(item)));

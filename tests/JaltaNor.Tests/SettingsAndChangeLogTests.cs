@@ -50,6 +50,23 @@ public class SettingsAndChangeLogTests
     }
 
     [Fact]
+    public async Task ANewSettingSavedTwiceWithoutWaitingKeepsOneRowWithTheSecondValue()
+    {
+        using var host = new LeagueHost();
+        var bundle = new LeagueSettingsBundle(host.Services.GetRequiredService<ISettingsStore<LeagueSetting>>());
+
+        bundle.LeagueName = "First";
+        bundle.LeagueName = "Second";
+
+        // Read through another host, as on the next start of the program.
+        using var other = new LeagueHost(host.DatabaseName);
+        List<LeagueSetting> Rows() => other.Db.LeagueSettings.AsNoTracking().Where(s => s.Name == nameof(bundle.LeagueName)).ToList();
+        await LeagueHost.WaitUntil(() => Rows().Any(r => r.Value == "Second"));
+        Assert.Equal("Second", Assert.Single(Rows()).Value);
+        Assert.Equal("Second", new LeagueSettingsBundle(other.Services.GetRequiredService<ISettingsStore<LeagueSetting>>()).LeagueName);
+    }
+
+    [Fact]
     public async Task ChangeLogListsNewestFirstAndAltVersionReachesLaterChanges()
     {
         using var host = new LeagueHost();
