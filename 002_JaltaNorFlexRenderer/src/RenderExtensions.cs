@@ -317,9 +317,9 @@ namespace JaltaNor.FlexRenderer
                 }
                 else if (panelOptions.VerticalDirection == PanelVerticalDirection.BottomToTop)
                 {
-                    // Starts at hostHeight and moves up before each draw, mirroring the
+                    // Starts at hostHeight + startY and moves up before each draw, mirroring the
                     // right-to-left pass.
-                    positionY = hostHeight;
+                    positionY = hostHeight + startY;
                     foreach (var item in items)
                     {
                         positionX = GetPositionX(startX, hostWidth, item);

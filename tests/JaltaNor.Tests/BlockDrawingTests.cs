@@ -45,6 +45,10 @@ public class BlockDrawingTests
             { "BlockType": "Text", "MaxWidth": 100, "FontName": "DejaVu Sans", "FontSize": 20, "Foreground": "#FFFFFF",
               "TextOptions": { "Text": "{{text}}", "Wrapping": true } }
             """);
+        var padded = Layout("r2_wrap_padded", $$"""
+            { "BlockType": "Text", "MaxWidth": 100, "Padding": "10", "FontName": "DejaVu Sans", "FontSize": 20, "Foreground": "#FFFFFF",
+              "TextOptions": { "Text": "{{text}}", "Wrapping": true } }
+            """);
         var shortened = Layout("r2_short", $$"""
             { "BlockType": "Text", "Width": 120, "FontName": "DejaVu Sans", "FontSize": 20, "Foreground": "#FFFFFF",
               "TextOptions": { "Text": "{{text}}",
@@ -53,9 +57,11 @@ public class BlockDrawingTests
 
         using var wrappedImage = Render(wrapped);
         using var shortenedImage = Render(shortened);
+        using var paddedImage = Render(padded);
 
         Assert.Equal(100, wrappedImage.Width);
         Assert.True(wrappedImage.Height > 3 * 20);
+        Assert.Equal((wrappedImage.Width + 20, wrappedImage.Height + 20), (paddedImage.Width, paddedImage.Height));
         Assert.Equal(120, shortenedImage.Width);
         Assert.True(shortenedImage.Height < 30, $"{shortenedImage.Height} {wrappedImage.Height}");
         Assert.True(Count(shortenedImage, Green) > 30);

@@ -25,16 +25,22 @@ public class ContainerTests
         var vertical = Layout("r3_stack_v", $$"""
             { "BlockType": "Stack", "Orientation": "Vertical", "Items": [ {{Square("#FF0000")}}, {{Square("#0000FF")}} ] }
             """);
+        var bottomToTop = Layout("r3_stack_btt", $$"""
+            { "BlockType": "Stack", "Orientation": "Vertical", "PaddingTop": 6, "PanelOptions": { "VerticalDirection": "BottomToTop" },
+              "Items": [ {{Square("#FF0000")}}, {{Square("#0000FF")}} ] }
+            """);
 
         using var ltr = Render(leftToRight);
         using var rtl = Render(rightToLeft);
         using var down = Render(vertical);
+        using var up = Render(bottomToTop);
 
         Assert.Equal((25, 10), (ltr.Width, ltr.Height));
         Assert.Equal((Red, 0, Blue), (ltr[5, 5], ltr[12, 5].A, ltr[20, 5]));
         Assert.Equal((Blue, Red), (rtl[5, 5], rtl[20, 5]));
         Assert.Equal((10, 20), (down.Width, down.Height));
         Assert.Equal((Red, Blue), (down[5, 5], down[5, 15]));
+        Assert.Equal((26, 0, Blue, Blue, Red, Red), (up.Height, up[5, 5].A, up[5, 6], up[5, 15], up[5, 16], up[5, 25]));
     }
 
     [Fact]

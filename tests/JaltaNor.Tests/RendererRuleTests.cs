@@ -49,6 +49,21 @@ public class RendererRuleTests
     }
 
     [Fact]
+    public void NamedColorizeOptionsTintAsTheSameInlineOptionsDo()
+    {
+        var layout = Layout("rules_colorize", """
+            { "BlockType": "Stack", "Orientation": "Horizontal", "Items": [
+                { "BlockType": "Shape", "Width": 10, "Height": 10, "ShapeOptions": { "Fill": "#000000" }, "Colorize": { "Color": "#0000FF" } },
+                { "BlockType": "Shape", "Width": 10, "Height": 10, "ShapeOptions": { "Fill": "#000000" }, "ColorizeOptionsExtern": "Tint" } ] }
+            """);
+        Write("Layouts/rules_colorize/colorize_options.json", """[ { "Name": "Tint", "Color": "#0000FF" } ]""");
+
+        using var image = Render(layout);
+
+        Assert.Equal((Blue, Blue), (image[5, 5], image[15, 5]));
+    }
+
+    [Fact]
     public void EachComponentLoadIsAnIndependentCopy()
     {
         Write("Components/rules_component.json", """{ "BlockType": "Stack", "Items": [ { "BlockType": "Shape", "Width": 10 } ] }""");

@@ -1261,7 +1261,7 @@ namespace JaltaNor.FlexRenderer.Models
                     // Wrapped text can only be measured once the final width is known, so its
                     // height is worked out again here rather than kept from the first pass.
                     TextOptions.DetermSizes(this, true);
-                    Height = TextOptions.Height + PaddingTop + PaddingBottom + MarginTop + MarginBottom;
+                    Height = TextOptions.Height;
                 }
             }
             else if (BlockType == BlockType.Stack || BlockType == BlockType.Itemstack)

@@ -19,6 +19,7 @@ internal class BlockOptionHost
     public Dictionary<string, ItemStackOptions>? ItemStackOptions { get; set; }
     public Dictionary<string, PanelOptions>? PanelOptions { get; set; }
     public Dictionary<string, ShapeOptions>? ShapeOptions { get; set; }
+    public Dictionary<string, ColorizeOptions>? ColorizeOptions { get; set; }
 
     /// <summary>
     /// renderType is not used here; every dictionary is loaded from the current layout directory
@@ -36,6 +37,7 @@ internal class BlockOptionHost
         PanelOptions = BlockLoader.LoadBlockOptions(Env.CurrentLayoutDirectoryName, layerName, new PanelOptions());
         ShapeOptions = BlockLoader.LoadBlockOptions(Env.CurrentLayoutDirectoryName, layerName, new ShapeOptions());
         TableOptions = BlockLoader.LoadBlockOptions(Env.CurrentLayoutDirectoryName, layerName, new TableOptions());
+        ColorizeOptions = BlockLoader.LoadBlockOptions(Env.CurrentLayoutDirectoryName, layerName, new ColorizeOptions());
     }
 
     /// <summary>
@@ -58,6 +60,7 @@ internal class BlockOptionHost
             PanelOptions _ => PanelOptions.TryGetValue(name, out var r) ? r : null,
             ShapeOptions _ => ShapeOptions.TryGetValue(name, out var r) ? r : null,
             TableOptions _ => TableOptions.TryGetValue(name, out var r) ? r : null,
+            ColorizeOptions _ => ColorizeOptions.TryGetValue(name, out var r) ? r : null,
             _ => null
         };
     }
