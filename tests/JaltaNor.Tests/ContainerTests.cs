@@ -98,4 +98,23 @@ public class ContainerTests
         Assert.True(Count(image, White) > 50);
         Assert.True(Extent(image, Red).left > Extent(image, White).right);
     }
+
+    [Fact]
+    public void TableHeaderTemplateGetsItsTextAfterAMarkerAndHeaderHeightSetsTheBand()
+    {
+        var layout = Layout("r4_table_header", $$"""
+            { "BlockType": "Table", "PaddingTop": 5, "FontName": "DejaVu Sans", "FontSize": 16, "Foreground": "#00FF00",
+              "TableOptions": { "ItemsSource": "{Events.Events}", "HeaderHeight": 40, "RowHeight": 26,
+                "HeaderTemplate": { "BlockType": "Stack", "Orientation": "Horizontal", "Items": [ {{Square("#0000FF")}}, { "BlockType": "Text" } ] },
+                "Columns": [ { "Header": "Team", "ItemTemplate": {{Square("#FF0000")}} } ] } }
+            """);
+        var events = new EventsSeasonRenderObject { Events = new() { new() { Name = "Monza" } } };
+
+        using var image = Render(layout, events);
+
+        Assert.True(Count(image, Green) > 50);
+        Assert.True(Extent(image, Green).left > Extent(image, Blue).right);
+        var redRows = Enumerable.Range(0, image.Height).Where(y => Count(image, Red, new Rectangle(0, y, image.Width, 1)) > 0).ToList();
+        Assert.Equal((5 + 40, 5 + 40 + 26), (redRows[0], image.Height));
+    }
 }

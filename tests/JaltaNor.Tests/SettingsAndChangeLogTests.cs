@@ -67,6 +67,21 @@ public class SettingsAndChangeLogTests
     }
 
     [Fact]
+    public async Task ShowAllLineupsAndReservesReadsFalseUntilSavedThenTrueAlsoThroughANewStore()
+    {
+        using var host = new LeagueHost();
+        var bundle = new LeagueSettingsBundle(host.Services.GetRequiredService<ISettingsStore<LeagueSetting>>());
+        Assert.False(bundle.IsStandingsShowAllLineupsAndReserves);
+
+        bundle.IsStandingsShowAllLineupsAndReserves = true;
+
+        Assert.True(bundle.IsStandingsShowAllLineupsAndReserves);
+        using var other = new LeagueHost(host.DatabaseName);
+        await LeagueHost.WaitUntil(() => other.Db.LeagueSettings.AsNoTracking().Any(s => s.Name == nameof(bundle.IsStandingsShowAllLineupsAndReserves)));
+        Assert.True(new LeagueSettingsBundle(other.Services.GetRequiredService<ISettingsStore<LeagueSetting>>()).IsStandingsShowAllLineupsAndReserves);
+    }
+
+    [Fact]
     public async Task ChangeLogListsNewestFirstAndAltVersionReachesLaterChanges()
     {
         using var host = new LeagueHost();

@@ -120,9 +120,7 @@ namespace JaltaNor.DAL.SettingsStore
 
         public bool IsStandingsShowAllLineupsAndReserves
         {
-            // The getter always returns false and ignores the stored value; the setter still saves
-            // it.
-            get => false;
+            get => _settingStore.GetSetting(nameof(IsStandingsShowAllLineupsAndReserves), false);
             set => _settingStore.SaveSetting(nameof(IsStandingsShowAllLineupsAndReserves), value);
         }
 

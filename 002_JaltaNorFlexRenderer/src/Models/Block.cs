@@ -1127,6 +1127,9 @@ namespace JaltaNor.FlexRenderer.Models
                 int? userRowHeight = TableOptions.RowHeightUser.ResolveIntSize(this);
                 if (userRowHeight > 0) TableOptions.RowHeight = (int)userRowHeight;
                 if (userRowHeight < 0) TableOptions.RowHeight = 0;
+                int? userHeaderHeight = TableOptions.HeaderHeightUser.ResolveIntSize(this);
+                if (userHeaderHeight > 0) TableOptions.HeaderHeight = (int)userHeaderHeight;
+                if (userHeaderHeight < 0) TableOptions.HeaderHeight = 0;
                 // Rows
 
                 for (int r = 0; r < TableOptions.RowCount; r++)

@@ -713,9 +713,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
                 }
 
 
-                // This returns from the whole method, so later siblings are skipped once a child
-                // with no Items is found.
-                if (item1.Items == null) return;
+                if (item1.Items == null) continue;
                 foreach (var item2 in item1.Items)
                 {
                     if (item2.BlockType == BlockType.Text)
@@ -724,7 +722,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
                     }
 
 
-                    if (item2.Items == null) return;
+                    if (item2.Items == null) continue;
                     foreach (var item3 in item2.Items)
                     {
                         if (item3.BlockType == BlockType.Text)
