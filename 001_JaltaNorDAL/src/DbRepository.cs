@@ -189,10 +189,11 @@ internal class DbRepository<T> : IRepository<T> where T : Entity, new()
                 // The caller's instance is detached so that a new key-only stub with the same Id
                 // can be tracked for deletion without a key clash.
                 _db.Entry(item).State = EntityState.Detached;
+                var stub = new T { Id = item.Id };
 
                 try
                 {
-                    _db.Remove(new T { Id = item.Id });
+                    _db.Remove(stub);
 
                     await PrepareSaveDatabaseChange(changeDetails);
 
@@ -202,8 +203,12 @@ internal class DbRepository<T> : IRepository<T> where T : Entity, new()
                 }
                 catch (Exception)
                 {
-                    // On failure the caller's instance is tracked again as Unchanged, so the
-                    // context keeps seeing it.
+                    // On failure the stub and the change-log row of the delete leave the context,
+                    // so no later save runs or logs them, and the caller's instance is tracked
+                    // again as Unchanged, so the context keeps seeing it.
+                    _db.Entry(stub).State = EntityState.Detached;
+                    foreach (var change in _db.ChangeTracker.Entries<DatabaseChange>().Where(e => e.State == EntityState.Added).ToList())
+                        change.State = EntityState.Detached;
                     _db.Entry(item).State = EntityState.Unchanged;
                     throw;
                 }

@@ -43,11 +43,12 @@ internal class LeagueSettingsRepository : DbRepository<LeagueSetting>
         if (item == null) throw new ArgumentNullException((nameof(item)));
 
         LeagueSetting? existItem;
+        // The lookup shares one semaphore with the other database users because a single context
+        // cannot run overlapping queries. It is taken before the try, so a wait that is cancelled
+        // releases nothing.
+        await _dbConcentrator.Semaphore.WaitAsync(cancellationToken).ConfigureAwait(false);
         try
         {
-            // The lookup shares one semaphore with the other database users because a single
-            // context cannot run overlapping queries.
-            await _dbConcentrator.Semaphore.WaitAsync(cancellationToken).ConfigureAwait(false);
             existItem = await Items.FirstOrDefaultAsync(t => t.Name.Equals(item.Name), cancellationToken);
         }
         finally

@@ -20,6 +20,10 @@ public class DataRuleTests
 
         Assert.Equal(EntityState.Unchanged, host.Db.Entry(italy).State);
         Assert.Equal(1, host.Db.Nationalities.AsNoTracking().Count());
+
+        // The next write saves and logs only itself, not the delete that failed.
+        await host.Repo<Nation>().AddAsync(new Nation { Name = "France" }, LeagueHost.Change());
+        Assert.Equal(3, host.Db.DatabaseChanges.AsNoTracking().Count());
     }
 
     [Fact]

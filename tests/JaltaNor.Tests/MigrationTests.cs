@@ -3,7 +3,9 @@ using JaltaNor.DAL.Context;
 using JaltaNor.DAL.Entities;
 using JaltaNor.Interfaces;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace JaltaNor.Tests;
@@ -49,6 +51,20 @@ public class MigrationTests
             Environment.CurrentDirectory = previous;
             Directory.Delete(folder, true);
         }
+    }
+
+    [Fact]
+    public void MigratingAFileOfTheInitSchemaKeepsTheDriversRoles()
+    {
+        using var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=:memory:");
+        connection.Open();
+        using var db = new LeagueDb(new DbContextOptionsBuilder<LeagueDb>().UseSqlite(connection).Options);
+        db.GetService<IMigrator>().Migrate("20230101000000_Init");
+        db.Database.ExecuteSql($"INSERT INTO Drivers (Name, IsArchive, GamePlatform, LeagueRole, CreatedAt, UpdatedAt, UserCreated, UserUpdated) VALUES ({"Max"}, 0, 0, {3}, 0, 0, 0, 0)");
+
+        db.Database.Migrate();
+
+        Assert.Equal(3, db.Database.SqlQueryRaw<int>("SELECT LeagueRoles AS Value FROM Drivers").Single());
     }
 
     [Fact]

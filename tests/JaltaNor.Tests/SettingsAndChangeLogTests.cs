@@ -82,6 +82,33 @@ public class SettingsAndChangeLogTests
     }
 
     [Fact]
+    public async Task ASaveCancelledWhileWaitingForTheDatabaseReleasesNoSlot()
+    {
+        using var host = new LeagueHost();
+        var semaphore = host.Services.GetRequiredService<DbConcentrator>().Semaphore;
+        await semaphore.WaitAsync();
+        using var cancel = new CancellationTokenSource();
+        var save = host.Repo<LeagueSetting>().AddOrUpdateAsync(new LeagueSetting { Name = "LeagueName", Type = "String", Value = "A" }, LeagueHost.Change(), cancel.Token);
+
+        cancel.Cancel();
+        await Assert.ThrowsAnyAsync<OperationCanceledException>(() => save);
+        semaphore.Release();
+
+        Assert.Equal(1, semaphore.CurrentCount);
+    }
+
+    [Fact]
+    public void ASettingThatCannotBeStoredIsNotReadBackFromTheCache()
+    {
+        using var host = new LeagueHost();
+        var store = host.Services.GetRequiredService<ISettingsStore<LeagueSetting>>();
+
+        store.SaveSetting("Ratio", 1.5);
+
+        Assert.Equal(0.5, store.GetSetting("Ratio", 0.5));
+    }
+
+    [Fact]
     public async Task ChangeLogListsNewestFirstAndAltVersionReachesLaterChanges()
     {
         using var host = new LeagueHost();

@@ -122,7 +122,7 @@ internal class ExternalDataProvider : IExternalDataProvider
 
         try
         {
-            await using FileStream fileStream = new FileStream(fileFullPath, FileMode.Open);
+            await using FileStream fileStream = new FileStream(fileFullPath, FileMode.Open, FileAccess.Read);
             // A file holding the JSON literal null deserializes to a null list rather than
             // throwing.
             return await JsonSerializer.DeserializeAsync<IList<T>>(fileStream, jsonOptions).ConfigureAwait(false);

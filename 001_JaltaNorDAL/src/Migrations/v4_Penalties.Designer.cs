@@ -14,6 +14,9 @@ namespace JaltaNor.DAL.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            // The roles move to LeagueRoles before the old column goes, so stored roles are kept.
+            migrationBuilder.AddColumn<int>("LeagueRoles", "Drivers", "INTEGER", nullable: true);
+            migrationBuilder.Sql("UPDATE \"Drivers\" SET \"LeagueRoles\" = \"LeagueRole\"");
             migrationBuilder.DropColumn("LeagueRole", "Drivers");
 
             migrationBuilder.AddColumn<int>("DaysBetweenEvents", "Seasons", "INTEGER", nullable: false, defaultValue: 7);
@@ -22,7 +25,6 @@ namespace JaltaNor.DAL.Migrations
             migrationBuilder.AddColumn<int>("PenaltySystemId", "Seasons", "INTEGER", nullable: true);
             migrationBuilder.AddColumn<byte[]>("TeamPointsSpecialRaw", "Seasons", "BLOB", nullable: true);
 
-            migrationBuilder.AddColumn<int>("LeagueRoles", "Drivers", "INTEGER", nullable: true);
             migrationBuilder.AddColumn<string>("LeagueRolesUserRaw", "Drivers", "TEXT", nullable: true);
 
             migrationBuilder.AddColumn<int>("PenaltySystemId", "Championships", "INTEGER", nullable: true);
@@ -526,8 +528,14 @@ namespace JaltaNor.DAL.Migrations
                     b.Property<byte[]>("LeagueCategoriesRaw")
                         .HasColumnType("BLOB");
 
+                    b.Property<int?>("LeagueRoles")
+                        .HasColumnType("INTEGER");
+
                     b.Property<byte[]>("LeagueRolesRaw")
                         .HasColumnType("BLOB");
+
+                    b.Property<string>("LeagueRolesUserRaw")
+                        .HasColumnType("TEXT");
 
                     b.Property<string>("Name")
                         .IsRequired()

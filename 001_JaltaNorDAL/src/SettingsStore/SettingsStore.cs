@@ -1,6 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using JaltaNor.Interfaces;
 using JaltaNor.DAL.Entities;
+using Serilog;
 
 #nullable enable annotations
 
@@ -45,11 +46,13 @@ public partial class SettingsStore<TSettingEntity> : ISettingsStore<TSettingEnti
         // the cache doesn't contain value, we need to get it from database and then save it to the cache
         if (!containsCache)
         {
-            // Read outside the lock, so two threads may both query on a miss; the last writer's
-            // value wins, with the same result either way.
+            // Read outside the lock, so two threads may both query on a miss; a value cached
+            // meanwhile, by a save or by the other reader, is as new or newer and is kept.
             var data = GetSettingFromDb(nameSetting, defaultValue);
             lock (_syncRoot)
             {
+                if (_cache.Contains(nameSetting))
+                    return (T)_cache[nameSetting]!;
                 _cache[nameSetting] = data;
             }
 
@@ -98,29 +101,42 @@ public partial class SettingsStore<TSettingEntity> : ISettingsStore<TSettingEnti
     }
 
     /// <summary>
-    /// Fire-and-forget: the caller never awaits the write, and an exception here cannot be caught
-    /// by the caller.
+    /// Fire-and-forget: the caller never awaits the write. A failed write is logged here and its
+    /// value leaves the cache, so the next read goes to the database.
     /// </summary>
     private async void SaveSettingToDb<T>(string nameSetting, T value)
     {
-        var serializeValue = Serialize(value);
-        // Images are logged by a fixed label instead of their contents, keeping the change log
-        // short.
-        var change = value is not byte[]
-            ? $"change league settings '{nameSetting}' to '{value}'"
-            : "change league setting (image)";
-        var changeDetails = new DatabaseChangeDetails(WEB.Shared.Models.DatabaseChangeMethod.Update)
+        try
         {
-            DatabaseCategory = DatabaseCategory.LeagueSettings,
-            IsLocalChange = false,
-            Change = change
-        };
-        await _settingEntityRepository.AddOrUpdateAsync(new TSettingEntity()
+            var serializeValue = Serialize(value);
+            // Images are logged by a fixed label instead of their contents, keeping the change log
+            // short.
+            var change = value is not byte[]
+                ? $"change league settings '{nameSetting}' to '{value}'"
+                : "change league setting (image)";
+            var changeDetails = new DatabaseChangeDetails(WEB.Shared.Models.DatabaseChangeMethod.Update)
+            {
+                DatabaseCategory = DatabaseCategory.LeagueSettings,
+                IsLocalChange = false,
+                Change = change
+            };
+            await _settingEntityRepository.AddOrUpdateAsync(new TSettingEntity()
+            {
+                Name = nameSetting,
+                Type = serializeValue.Item1,
+                Value = serializeValue.Item2,
+            }, changeDetails);
+        }
+        catch (Exception ex)
         {
-            Name = nameSetting,
-            Type = serializeValue.Item1,
-            Value = serializeValue.Item2,
-        }, changeDetails);
+            Log.Error(ex, "saving league setting {0}", nameSetting);
+            lock (_syncRoot)
+            {
+                // A later save may have cached another value meanwhile; that one stays.
+                if (Equals(_cache[nameSetting], value))
+                    _cache.Remove(nameSetting);
+            }
+        }
     }
 
     private T Deserialize<T>(string type, string value)
