@@ -344,11 +344,14 @@ namespace JaltaNor.FlexRenderer
                 stops.Last().OffsetCalculated = 100;
 
             var ratingLevel = colorizeRating.Level / (float) 100; // in [0, 1] range
+            // Above 100 the level is taken as 100, as in GetColorRating, so a stop is always found.
+            if (ratingLevel > 1)
+                ratingLevel = 1;
 
             // Find stops neighbours for provided level
             var stopNextIndex = 1;
-            // Stops at the first stop whose offset is at or above the level; past the end the
-            // index equals Count.
+            // Stops at the first stop whose offset is at or above the level; the last stop is at
+            // 100, so the index stays below Count.
             for (; stopNextIndex < stops.Count; stopNextIndex++)
             {
                 var offsetStop = stops[stopNextIndex].OffsetCalculated / (double) 100; // in [0, 1] range

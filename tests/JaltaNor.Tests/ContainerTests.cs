@@ -100,6 +100,22 @@ public class ContainerTests
     }
 
     [Fact]
+    public void TableCellsStayInTheirColumnsPastAColumnWithoutTemplateAndPaddingRowsGetMultiColumnCells()
+    {
+        var layout = Layout("r4_table_columns", $$"""
+            { "BlockType": "Table", "TableOptions": { "ItemsSource": "{Lineups.Teams}", "RowCount": 2,
+                "Columns": [ { "ItemTemplate": {{Square("#FF0000")}} }, { "Header": "Gap" }, { "ItemTemplate": {{Square("#0000FF")}} },
+                  { "MultiColumnHeadersSource": "{Lineups.Lineups}", "MultiColumnItemsSource": "Lines", "ItemTemplate": {{Square("#00FF00")}} } ] } }
+            """);
+        var lineups = new LineupsSeasonRenderObject { Lineups = new() { new() }, Teams = new() { new() { Lines = new() { new() } } } };
+
+        using var image = Render(layout, lineups);
+
+        Assert.Equal((30, 20), (image.Width, image.Height));
+        Assert.Equal((Red, Blue, Green, Green), (image[5, 5], image[15, 5], image[25, 5], image[25, 15]));
+    }
+
+    [Fact]
     public void TableHeaderTemplateGetsItsTextAfterAMarkerAndHeaderHeightSetsTheBand()
     {
         var layout = Layout("r4_table_header", $$"""

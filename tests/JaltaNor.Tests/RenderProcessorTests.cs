@@ -1,4 +1,5 @@
 using JaltaNor.FlexRenderer.Models.Base;
+using JaltaNor.FlexRenderer.Models.RenderObjects;
 using JaltaNor.FlexRenderer.RenderServices;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.PixelFormats;
@@ -43,6 +44,18 @@ public class RenderProcessorTests
     }
 
     [Fact]
+    public async Task RendersStartedTogetherEachDrawTheirOwnData()
+    {
+        var layout = Layout("r1_together", """{ "BlockType": "Shape", "Width": "{Session.Name}", "Height": 10, "ShapeOptions": { "Fill": "#FF0000" } }""");
+        var widths = Enumerable.Range(1, 12).Select(i => i * 5).ToList();
+
+        var streams = await Task.WhenAll(widths.Select(w =>
+            RenderProcessor.RenderToSteamAsync(layout, new RenderOptions(), new object[] { new SessionRenderObject { Name = w.ToString() } })));
+
+        Assert.Equal(widths, streams.Select(s => { using (s) return Image.Identify(s).Width; }));
+    }
+
+    [Fact]
     public void CachingKeepsAssetsUntilTheCachesAreReset()
     {
         const string swatch = "Layouts/r1_cache/Assets/Images/r1_cached.png";
@@ -55,6 +68,11 @@ public class RenderProcessorTests
 
             WriteSwatch(swatch, Green);
             using (var cached = Render(layout)) Assert.Equal(Blue, cached[20, 20]);
+
+            // Another layout's image of the same name is its own.
+            var other = Layout("r1_cache_other", CanvasWithImage.Replace("{{image}}", "r1_cached.png"));
+            WriteSwatch("Layouts/r1_cache_other/Assets/Images/r1_cached.png", Red);
+            using (var own = Render(other)) Assert.Equal(Red, own[20, 20]);
 
             RenderProcessor.ResetCaches();
             using (var reset = Render(layout)) Assert.Equal(Green, reset[20, 20]);

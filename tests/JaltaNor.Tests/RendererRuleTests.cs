@@ -4,7 +4,9 @@ using JaltaNor.FlexRenderer.Services;
 using JaltaNor.FlexRenderer.Services.DataConverters;
 using JaltaNor.SharedLibrary.Models;
 using JaltaNor.SharedLibrary.ObjectManager;
+using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.PixelFormats;
+using System.Text.Json;
 using static JaltaNor.Tests.TestLayouts;
 
 namespace JaltaNor.Tests;
@@ -89,12 +91,30 @@ public class RendererRuleTests
         var grey = RenderHelpers.GetColorRating(new ColorizeRatingOptions { LevelUser = 50 })!.Value.ToPixel<Rgba32>();
         Assert.Equal(new Rgba32(120, 120, 120), grey);
         Assert.Null(RenderHelpers.GetColorRating(new ColorizeRatingOptions { EnabledUser = false }));
+        var gradient = new ColorizeRatingOptions { LevelUser = 150, GradientStops = new() { new() { Offset = 0, ColorUser = "#FF0000" }, new() { Offset = 100, ColorUser = "#0000FF" } } };
+        Assert.Equal(Blue, RenderHelpers.GetColorRating(gradient)!.Value.ToPixel<Rgba32>());
 
         Assert.Equal("Grand Prix...", new DataConverterHost().TruncateString("Grand Prix of Monaco", "12"));
         Assert.Equal("Monza", new DataConverterHost().TruncateString("Monza", "12"));
+        Assert.Equal(0, new DataConverterHost().PercentTo(0, "30"));
 
         var item = new BlockDataContext { CurrentItem = new JaltaNor.FlexRenderer.Models.Base.RenderObject { Name = "20" } };
         Assert.Equal(20, DataResolver.ResolveInt("{Item.Name}", item));
         Assert.Null(DataResolver.ResolveInt("{Item.Name}", item, isAllowDataSource: false));
+        var context = DataResolver.ResolveComponentContext("<{number}>", new Dictionary<string, object> { ["number"] = "{Item.Name}" });
+        Assert.Equal(20, DataResolver.ResolveInt(context, item));
+    }
+
+    [Fact]
+    public void ColoursAndPointsReadBackAsWritten()
+    {
+        var file = Path.Combine(Path.GetTempPath(), "rules_colours.json");
+        var colours = new Dictionary<string, Color?> { ["Fill"] = Color.FromRgba(255, 0, 0, 128) };
+        Serializer.Serialize(colours, file);
+        Assert.Equal(colours, Serializer.Deserialize<Dictionary<string, Color?>>(file));
+
+        var options = new JsonSerializerOptions { Converters = { new PointJsonConverter() } };
+        var points = new Dictionary<string, Point> { ["At"] = Point.Empty, ["To"] = new Point(-5, 3) };
+        Assert.Equal(points, JsonSerializer.Deserialize<Dictionary<string, Point>>(JsonSerializer.Serialize(points, options), options));
     }
 }

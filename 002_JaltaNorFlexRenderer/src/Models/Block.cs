@@ -672,9 +672,8 @@ namespace JaltaNor.FlexRenderer.Models
                     }
                 }
             }
-            // A container with nothing left to show hides itself, unless a RenderForce value is
-            // present, whatever that value is.
-            if (Items.Any() == false && IsRenderForceUser == null)
+            // A container with nothing left to show hides itself, unless RenderForce is true.
+            if (Items.Any() == false && IsRenderForceUser.ResolveBool(this) != true)
                 IsRender = false;
         }
         public string GetName()
@@ -1138,9 +1137,10 @@ namespace JaltaNor.FlexRenderer.Models
                     int maxMarginBottom = 0;
                     foreach (var col in TableOptions.Columns)
                     {
-                        // This assumes every column has at least RowCount items. Cell margins move
-                        // up to the row and column, then are set to zero so they are not counted
+                        // A column without an item template has no cells. Cell margins move up
+                        // to the row and column, then are set to zero so they are not counted
                         // twice.
+                        if (col.Items.Count <= r) continue;
                         var item = col.Items[r];
                         if (item.MarginTop > maxMarginTop) maxMarginTop = item.MarginTop;
                         if (item.MarginBottom > maxMarginBottom) maxMarginBottom = item.MarginBottom;
@@ -1308,9 +1308,9 @@ namespace JaltaNor.FlexRenderer.Models
                 if (rowsToStretch != null)
                 {
                     var oldHeight = Height;
-                    // Unlike the stretch step near the top of this method, margins are not taken
-                    // away here, only padding.
-                    Height = availableHeight - PaddingTop - PaddingBottom;
+                    // As in the stretch step near the top of this method, padding and margins
+                    // are taken away.
+                    Height = availableHeight - PaddingTop - PaddingBottom - MarginTop - MarginBottom;
                     rowsToStretch.Height = Height - oldHeight + rowsToStretch.Height;
                 }
 
@@ -1318,7 +1318,7 @@ namespace JaltaNor.FlexRenderer.Models
                 if (colToStretch != null)
                 {
                     var oldWidth = Width;
-                    Width = availableWidth - PaddingLeft - PaddingRight;
+                    Width = availableWidth - PaddingLeft - PaddingRight - MarginLeft - MarginRight;
                     colToStretch.Width = Width - oldWidth + colToStretch.Width;
                 }
 

@@ -90,6 +90,9 @@ namespace JaltaNor.FlexRenderer.Models
             }
             //render layers and merge together
             renderedImages.ForEach(i => finalImage.Render(i, 0, 0));
+            // The layer images are copied onto the canvas and no longer needed.
+            bgImage?.Dispose();
+            renderedImages.ForEach(i => i.Dispose());
 
             return AdjustImageQuality(finalImage, Env.CurrentRenderOptions.FinalImageQualityPercentage);
         }

@@ -23,32 +23,39 @@ public static class RenderProcessor
     }
 
     /// <summary>
+    /// Held for a whole render, and while the caches are reset, since the render state is static.
+    /// </summary>
+    private static readonly object RenderLock = new object();
+
+    /// <summary>
     /// The order matters: the environment and data resolver must be set before layout.Init, which
-    /// builds on them. Because that state is static, concurrent renders would overwrite each
-    /// other's layout and options.
+    /// builds on them. Because that state is static, renders run one at a time under RenderLock,
+    /// so concurrent calls do not overwrite each other's layout and options.
     /// </summary>
     private static Image Render(LayoutDescription layoutDescription, RenderOptions renderOptions, object[] dataObjects)
     {
+        lock (RenderLock)
+        {
+            if(IsUseCaching) PathManager.UpdateIndex();
+            else AssetProvider.ResetCaches();
 
-        if(IsUseCaching) PathManager.UpdateIndex();
-        else AssetProvider.ResetCaches();
+            // The component cache is cleared on every render whether or not caching is enabled.
+            BlockLoader.ClearComponentCache();
 
-        // The component cache is cleared on every render whether or not caching is enabled.
-        BlockLoader.ClearComponentCache();
+            Layout layoutNew = new Layout(layoutDescription);
+            if(layoutNew == null) throw new InvalidOperationException($"Layout {layoutDescription.LayoutName} not found");
+            Env.CurrentRenderOptions = renderOptions;
+            Env.DebugBlockCurrentId = 0;
 
-        Layout layoutNew = new Layout(layoutDescription);
-        if(layoutNew == null) throw new InvalidOperationException($"Layout {layoutDescription.LayoutName} not found");
-        Env.CurrentRenderOptions = renderOptions;
-        Env.DebugBlockCurrentId = 0;
+            Env.SetCurrentLayout(layoutNew);
+            DataResolver.Init(dataObjects);
 
-        Env.SetCurrentLayout(layoutNew);
-        DataResolver.Init(dataObjects);
+            layoutNew.Init();
 
-        layoutNew.Init();
+            var image = layoutNew.Render();
 
-        var image = layoutNew.Render();
-
-        return image;
+            return image;
+        }
     }
 
     public static void RenderToFile(LayoutDescription layoutDescription, string filePath, RenderOptions renderOptions, object[] dataObjects)
@@ -66,7 +73,7 @@ public static class RenderProcessor
     public static async Task RenderToFileAsync(LayoutDescription layoutDescription, string filePath, RenderOptions renderOptions, object[] dataObjects)
     {
         // The synchronous render runs on a thread pool thread; it still uses the shared static
-        // state.
+        // state, and waits for any other render to finish.
         await Task.Run(() => RenderToFile(layoutDescription, filePath, renderOptions, dataObjects));
     }
 
@@ -77,16 +84,24 @@ public static class RenderProcessor
 
     public static void ResetCaches()
     {
-        AssetProvider.ResetCaches();
+        lock (RenderLock)
+            AssetProvider.ResetCaches();
     }
 
     /// <summary>
-    /// The image is disposed after saving, so it cannot be used again afterwards.
+    /// The image is disposed after saving, or after a failed save, so it cannot be used again
+    /// afterwards.
     /// </summary>
     private static void SaveImageToFile(Image image, string filePath)
     {
-        image.Save(filePath);
-        image.Dispose();
+        try
+        {
+            image.Save(filePath);
+        }
+        finally
+        {
+            image.Dispose();
+        }
     }
 
     /// <summary>
@@ -96,8 +111,14 @@ public static class RenderProcessor
     private static Stream GetImageStream(Image image)
     {
         var ms = new MemoryStream();
-        image.Save(ms, new PngEncoder());
-        image.Dispose();
+        try
+        {
+            image.Save(ms, new PngEncoder());
+        }
+        finally
+        {
+            image.Dispose();
+        }
 
         ms.Position = 0;
         return ms;

@@ -121,7 +121,10 @@ namespace JaltaNor.FlexRenderer.Services
             if (isStretch)
                 imageName = imageName + ".png";
 
-            var image = FindImageCache(imageName);
+            // A relative name is looked up in the layout's own folder first, so the layout is part
+            // of the key.
+            var cacheKey = layoutDirectory + ";" + imageName;
+            var image = FindImageCache(cacheKey);
             if (image != null)
                 return image.CloneImage();
 
@@ -139,7 +142,7 @@ namespace JaltaNor.FlexRenderer.Services
                 return null;
 
             image = TryImageLoad(filePath);
-            AddImageCache(image, imageName);
+            AddImageCache(image, cacheKey);
 
             return image.CloneImage();
         }
@@ -211,11 +214,14 @@ namespace JaltaNor.FlexRenderer.Services
         }
 
         /// <summary>
-        /// Clears only the dictionaries; fonts already added to the font collection stay loaded.
+        /// Clears the dictionaries and disposes the cached images, which are only ever handed out
+        /// as clones; fonts already added to the font collection stay loaded.
         /// </summary>
         public static void ResetCaches()
         {
             _fontCache.Clear();
+            foreach (var image in _imageCache.Values)
+                image.Dispose();
             _imageCache.Clear();
             _fontNameCache.Clear();
         }

@@ -32,6 +32,12 @@ public class ColorJsonConverter : JsonConverter<Color?>
         return Color.ParseHex(color + alpha);
     }
 
+    /// <summary>
+    /// Writes #AARRGGBB, the form Read takes; ToHex gives RRGGBBAA.
+    /// </summary>
     public override void Write(Utf8JsonWriter writer, Color? value, JsonSerializerOptions options)
-        => writer.WriteStringValue("#" + value!.Value.ToHex());
+    {
+        var hex = value!.Value.ToHex();
+        writer.WriteStringValue("#" + hex.Substring(6) + hex.Substring(0, 6));
+    }
 }

@@ -791,8 +791,9 @@ namespace JaltaNor.FlexRenderer.Services
                         }
                     }
 
-                    // With no path, jsonVarToken is null and the result is "{value.}".
-                    value = value + "." + jsonVarToken;
+                    // With no path, jsonVarToken is null and the result is "{value}".
+                    if (jsonVarToken != null)
+                        value = value + "." + jsonVarToken;
                     value = "{" + value + "}";
                 }
 

@@ -17,8 +17,8 @@ public class PointJsonConverter : JsonConverter<Point>
         var valuesString = reader.GetString();
         if(valuesString is null) return Point.Empty;
 
-        // Only runs of digits are taken, so minus signs are dropped and "-5; 3" is read as 5, 3.
-        var values = Regex.Matches(valuesString, @"\d+", RegexOptions.Compiled)
+        // Runs of digits with their minus signs are taken, so "-5; 3" is read as -5, 3.
+        var values = Regex.Matches(valuesString, @"-?\d+", RegexOptions.Compiled)
           .Cast<Match>()
           .Select(m => m.Value)
           .ToImmutableList();
@@ -33,8 +33,8 @@ public class PointJsonConverter : JsonConverter<Point>
 
     public override void Write(Utf8JsonWriter writer, Point value, JsonSerializerOptions options)
     {
-        // An empty point writes nothing, so the property is left without a value in the JSON.
-        if(value.IsEmpty) return;
+        // An empty point is written as null, which Read takes back as Point.Empty.
+        if(value.IsEmpty) { writer.WriteNullValue(); return; }
         writer.WriteStringValue(value.X +"; "+ value.Y);
     }
 }

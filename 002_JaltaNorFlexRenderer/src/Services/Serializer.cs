@@ -6,8 +6,8 @@ namespace JaltaNor.FlexRenderer.Services;
 internal static class Serializer
 {
     /// <summary>
-    /// The options ignore every property and cap depth at zero, so callers should not expect this
-    /// to write the object's values.
+    /// Null and read-only properties are left out; a MaxDepth of 0 keeps the serializer's default
+    /// depth.
     /// </summary>
     public static void Serialize<T>(T sObject, string filePath) where T : class, new()
     {
@@ -16,7 +16,7 @@ internal static class Serializer
             new JsonSerializerOptions
             {
                 WriteIndented = true,
-                DefaultIgnoreCondition = JsonIgnoreCondition.Always,
+                DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull,
                 IgnoreReadOnlyProperties = true,
                 MaxDepth = 0,
                 Converters = { new ColorJsonConverter() }

@@ -165,9 +165,9 @@ internal class ItemStackOptions : global::JaltaNor.FlexRenderer.Models.Base.Bloc
             if (endIndex == 0) endIndex = collection.Count - 1;
             if (endIndex >= collection.Count) endIndex = collection.Count - 1;
 
-            // A start past the end makes the count zero or negative, and GetRange throws on a
-            // negative count.
-            collection = collection.GetRange(startIndex, (endIndex - startIndex) + 1);
+            // A start past the end makes the count zero or negative; a negative count is taken as
+            // zero, so no items remain.
+            collection = collection.GetRange(startIndex, Math.Max(0, (endIndex - startIndex) + 1));
         }
 
 

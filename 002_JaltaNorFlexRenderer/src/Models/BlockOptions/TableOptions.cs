@@ -216,7 +216,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
                 if (endIndex >= collection.Count) endIndex = collection.Count - 1;
 
 
-                collection = collection.GetRange(startIndex, (endIndex - startIndex) + 1);
+                collection = collection.GetRange(startIndex, Math.Max(0, (endIndex - startIndex) + 1));
             }
 
 
@@ -426,6 +426,8 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
 
 
             //fill columns
+            // A row holds cells only for the columns that have an item template, in their order.
+            var cellColumns = Columns.Where(c => c.ItemTemplate != null).ToList();
             for (var i = 0; i < rows.Count; i++)
             {
                 var row = rows[i];
@@ -434,7 +436,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
                     var item = row[j];
 
                     //col
-                    Columns[j].Items.Add(item);
+                    cellColumns[j].Items.Add(item);
 
 
                     block.Items.Add(item);
@@ -512,15 +514,15 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
 
 
                         // The per-item collection must hold at least MultiColumnIndex+1 entries.
-                        // Otherwise the indexer throws, and a null row item (a padding row) will
-                        // not resolve to a collection.
+                        // Otherwise the indexer throws. A null row item (a padding row) has no
+                        // collection, and its cell gets no item, as the other columns' cells do.
                         var collectionMulti = (IEnumerable)DataResolver.GetPropValue(item, col.MultiColumnItemsSource);
                         var collectionMultiItems = new List<object>();
-                        foreach (var citem in collectionMulti)
+                        foreach (var citem in collectionMulti ?? Array.Empty<object>())
                             collectionMultiItems.Add(citem);
 
 
-                        var multiColItem = collectionMultiItems[col.MultiColumnIndex];
+                        var multiColItem = item != null ? collectionMultiItems[col.MultiColumnIndex] : null;
 
 
                         var cell = col.ItemTemplate.GetDeepClone();

@@ -528,6 +528,8 @@ public class DataConverterHost
             throw new InvalidDataException($"$Cannot convert '{converterParameter}' to number");
         }
 
+        // Zero data has no percentage; it gives 0 instead of an infinite divisor.
+        if(val == 0) return 0;
         return Convert.ToInt32(Math.Round(param * (100f / val)));
     }
 
