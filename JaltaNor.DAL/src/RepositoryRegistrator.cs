@@ -29,7 +29,7 @@ public static class RepositoryRegistrator
         services.AddTransient<IRepository<Car>, CarRepository>();
         services.AddTransient<IRepository<CarClass>, CarClassRepository>();
         services.AddTransient<IRepository<Season>, SeasonsRepository>();
-        services.AddTransient<IRepository<LeagueCategory>, SeasonGroupRepository>();
+        services.AddTransient<IRepository<LeagueCategory>, LeagueCategoriesRepository>();
         services.AddTransient<IRepository<Event>, EventsRepository>();
         services.AddTransient<IRepository<SessionResult>, SessionResultsRepository>();
         services.AddTransient<IRepository<DriverSession>, DbRepository<DriverSession>>();

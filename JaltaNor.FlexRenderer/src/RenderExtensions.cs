@@ -360,9 +360,9 @@ namespace JaltaNor.FlexRenderer
                         // Crops the cell to its column and row size first, so a large child cannot
                         // spill into neighbouring cells.
                         blockCell.Image.TrimImageIfBigger(block.GridOptions.Cols[col].Width, block.GridOptions.Rows[row].Height);
-                        int poxX = GetPositionX(positionX, block.GridOptions.Cols[col].Width, blockCell);
-                        int poxY = GetPositionY(positionY, block.GridOptions.Rows[row].Height, blockCell);
-                        image.Render(blockCell.Image, poxX, poxY, blockCell.OpacityFloat);
+                        int posX = GetPositionX(positionX, block.GridOptions.Cols[col].Width, blockCell);
+                        int posY = GetPositionY(positionY, block.GridOptions.Rows[row].Height, blockCell);
+                        image.Render(blockCell.Image, posX, posY, blockCell.OpacityFloat);
                     }
 
                     positionX += block.GridOptions.Cols[col].Width;

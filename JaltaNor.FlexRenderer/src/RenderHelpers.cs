@@ -414,9 +414,9 @@ namespace JaltaNor.FlexRenderer
                 return valueBegin;
             }
 
-            var valueMultypluer = (valueEnd - valueBegin) / (float) 100;
+            var valueMultiplier = (valueEnd - valueBegin) / (float) 100;
 
-            return Convert.ToByte(Math.Round(valueMultypluer * valueOffset + valueBegin));
+            return Convert.ToByte(Math.Round(valueMultiplier * valueOffset + valueBegin));
         }
 
         /// <summary>

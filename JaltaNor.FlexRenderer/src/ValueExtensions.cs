@@ -12,13 +12,13 @@ namespace JaltaNor.FlexRenderer
     internal static class ValueExtensions
     {
         /// <summary>
-        /// resolveObjectMembers: whether [key] members of the localization table are put in.
+        /// isResolveLocalization: whether [key] members of the localization table are put in.
         /// </summary>
-        public static string ResolveString(this object obj, Block? block = null, bool isResolveExpressions = true, bool resolveObjectMembers = true)
+        public static string ResolveString(this object obj, Block? block = null, bool isResolveExpressions = true, bool isResolveLocalization = true)
         {
             obj = DataResolver.ResolveComponentContext(obj, block?.ComponentContext);
 
-            return DataResolver.ResolveString(obj, block?.DataContext, isResolveExpressions, resolveObjectMembers);
+            return DataResolver.ResolveString(obj, block?.DataContext, isResolveExpressions, isResolveLocalization);
         }
 
         public static int? ResolveInt(this object obj, Block? block = null)

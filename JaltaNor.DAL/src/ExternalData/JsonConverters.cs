@@ -145,10 +145,7 @@ internal class SeasonJsonConverter : JsonConverter<Season>
         => writer.WriteStringValue(season?.Name ?? string.Empty);
 }
 
-/// <summary>
-/// Though named for season groups, this converter maps LeagueCategory by its Name.
-/// </summary>
-internal class SeasonGroupJsonConverter : JsonConverter<LeagueCategory>
+internal class LeagueCategoryJsonConverter : JsonConverter<LeagueCategory>
 {
     public override LeagueCategory? Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
     {

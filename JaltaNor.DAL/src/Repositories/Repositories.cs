@@ -58,13 +58,9 @@ internal class PenaltySystemsRepository : DbRepository<PenaltySystem>
     }
 }
 
-/// <summary>
-/// The name says season group, but the entity type is LeagueCategory, so it stores and returns
-/// LeagueCategory rows.
-/// </summary>
-internal class SeasonGroupRepository : DbRepository<LeagueCategory>
+internal class LeagueCategoriesRepository : DbRepository<LeagueCategory>
 {
-    public SeasonGroupRepository(LeagueDb db, IExternalDataProvider externalDataProvider, DbConcentrator dbConcentrator) : base(db, externalDataProvider, dbConcentrator)
+    public LeagueCategoriesRepository(LeagueDb db, IExternalDataProvider externalDataProvider, DbConcentrator dbConcentrator) : base(db, externalDataProvider, dbConcentrator)
     {
     }
 }

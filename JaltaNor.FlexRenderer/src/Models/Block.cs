@@ -1045,27 +1045,27 @@ namespace JaltaNor.FlexRenderer.Models
             }
             else if (BlockType == BlockType.Table)
             {
-                var headerRowHeigth = 0;
+                var rowHeight = 0;
                 foreach (var col in TableOptions.Columns)
                 {
                     int maxWidth = 0;
                     int maxW = 0;
                     int maxMarginLeft = 0;
                     int maxMarginRight = 0;
-                    int headerHeight = 0;
-                    // Column width comes from the widest cell including padding. Header row height
-                    // comes from the tallest cell. The widest margins are kept so they can be
+                    int maxHeight = 0;
+                    // Column width comes from the widest cell including padding. Row height comes
+                    // from the tallest cell. The widest margins are kept so they can be
                     // moved to the column level.
                     foreach (var item in col.Items)
                     {
                         item.DetermSizes();
                         if (item.InnerWidth > maxWidth) maxWidth = item.InnerWidth;
                         if (item.Width > maxW) maxW = item.Width;
-                        if (item.InnerHeight > headerHeight) headerHeight = item.InnerHeight;
+                        if (item.InnerHeight > maxHeight) maxHeight = item.InnerHeight;
                         if (item.MarginLeft > maxMarginLeft) maxMarginLeft = item.MarginLeft;
                         if (item.MarginRight > maxMarginRight) maxMarginRight = item.MarginRight;
                     }
-                    if (headerHeight > headerRowHeigth) headerRowHeigth = headerHeight;
+                    if (maxHeight > rowHeight) rowHeight = maxHeight;
                     col.IsStretchWidth = col.IsStretchWidthUser.ResolveBool(this) == true;
                     col.Width = maxWidth;
                     int userWidth = col.WidthUser.ResolveIntSize(this) ?? 0;
@@ -1073,7 +1073,7 @@ namespace JaltaNor.FlexRenderer.Models
                     if (userWidth < 0) col.Width = 0;
                     // A column is hidden when it has no user width and either no width, no cell
                     // height or no cell content width.
-                    if (userWidth <= 0 && (col.Width == 0 || headerHeight == 0 || maxW == 0))
+                    if (userWidth <= 0 && (col.Width == 0 || maxHeight == 0 || maxW == 0))
                     {
                         col.RenderIfUser = false;
                     }
@@ -1122,7 +1122,7 @@ namespace JaltaNor.FlexRenderer.Models
                         else col.MarginRight = maxMarginRight;
                     }
                 }
-                TableOptions.RowHeight = headerRowHeigth;
+                TableOptions.RowHeight = rowHeight;
                 int? userRowHeight = TableOptions.RowHeightUser.ResolveIntSize(this);
                 if (userRowHeight > 0) TableOptions.RowHeight = (int)userRowHeight;
                 if (userRowHeight < 0) TableOptions.RowHeight = 0;
@@ -1397,7 +1397,7 @@ namespace JaltaNor.FlexRenderer.Models
                     ImageOptions.Init(this);
                     break;
                 // Stack, Dock, Itemstack, Canvas, Table, Component and Shape call Init on options
-                // without a null check. They depend on InitOtions having run first.
+                // without a null check. They depend on InitOptions having run first.
                 case BlockType.Stack: PanelOptions.Init(this); break;
                 case BlockType.Dock:  PanelOptions.Init(this); break;
                 case BlockType.Grid:
@@ -1455,7 +1455,7 @@ namespace JaltaNor.FlexRenderer.Models
         /// <summary>
         /// Initialize all options belonging to the block from users (Uses component options).
         /// </summary>
-        public void InitOtions()
+        public void InitOptions()
         {
             // The component has to be merged first, because it can change BlockType and so decides
             // which options are built below.
@@ -1487,7 +1487,7 @@ namespace JaltaNor.FlexRenderer.Models
                 if (Items == null) Items = new List<Block>();
                 // Options are set up for the whole tree here, before any Init runs.
                 foreach (Block iElem in Items)
-                    iElem.InitOtions();
+                    iElem.InitOptions();
             }
         }
         /// <summary>

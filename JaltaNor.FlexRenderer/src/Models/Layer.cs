@@ -40,7 +40,7 @@ namespace JaltaNor.FlexRenderer.Models
         /// </summary>
         public Image? Render()
         {            
-            Root.InitOtions();
+            Root.InitOptions();
             Root.Init();
             Root.DetermSizes();
             Root.FinalizeSizes(Root.Width, Root.Height);

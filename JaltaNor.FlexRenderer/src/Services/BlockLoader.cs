@@ -49,9 +49,9 @@ internal static class BlockLoader
                 // name passes this check and trims to an empty key.
                 if (string.IsNullOrEmpty(item.Name)) throw new InvalidDataException($"Empty name for block option in file '{fileName}");
                 var name = item.Name.Trim();
-                if (blockOptions.TryGetValue(name, out var block))
+                if (blockOptions.TryGetValue(name, out var blockOption))
                 {
-                    block.Update(item);
+                    blockOption.Update(item);
                 }
                 else
                 {
@@ -107,8 +107,8 @@ internal static class BlockLoader
         var fileNames = PathManager.GetRendererVarsPaths(layoutDirectory, layerName);
         foreach (var fileName in fileNames)
         {
-            var localizationVars = Serializer.Deserialize<Dictionary<string, object>>(fileName);
-            layerVars.UpdateDictionary(localizationVars);
+            var fileVars = Serializer.Deserialize<Dictionary<string, object>>(fileName);
+            layerVars.UpdateDictionary(fileVars);
         }
 
         return layerVars;

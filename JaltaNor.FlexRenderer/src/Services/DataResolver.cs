@@ -502,7 +502,7 @@ namespace JaltaNor.FlexRenderer.Services
         /// [key] that then gets translated.
         /// </summary>
         public static string? ResolveString(object? obj, BlockDataContext? blockDataContext,
-            bool resolveExpressions = true, bool resolveLocalizaton = true)
+            bool resolveExpressions = true, bool resolveLocalization = true)
         {
             if (obj == null)
                 return null;
@@ -515,7 +515,7 @@ namespace JaltaNor.FlexRenderer.Services
 
             if (resolveExpressions)
                 variable = ResolveString(variable, blockDataContext);
-            if (resolveLocalizaton)
+            if (resolveLocalization)
                 variable = ResolveLocalization(variable);
 
             return variable;

@@ -92,10 +92,10 @@ internal class ImageOptions : Base.BlockOptions
     {
         PreresolveProperties(block);
 
-        if (PathUser != null) ImagePath = PathUser.ResolveString(block, resolveObjectMembers: false);
-        if (DefaultPathUser != null) DefaultImagePath = DefaultPathUser.ResolveString(block, resolveObjectMembers: false);
+        if (PathUser != null) ImagePath = PathUser.ResolveString(block, isResolveLocalization: false);
+        if (DefaultPathUser != null) DefaultImagePath = DefaultPathUser.ResolveString(block, isResolveLocalization: false);
 
-        if (block.SourceUser != null) ImagePath = block.SourceUser.ResolveString(block, resolveObjectMembers: false);
+        if (block.SourceUser != null) ImagePath = block.SourceUser.ResolveString(block, isResolveLocalization: false);
 
         // The required check looks only at the primary path, so a default path does not satisfy
         // it.
@@ -120,8 +120,8 @@ internal class ImageOptions : Base.BlockOptions
 
     public override void PreresolveProperties(Block block)
     {
-        PathUser = PathUser.ResolveString(block, resolveObjectMembers: false);
-        DefaultPathUser = DefaultPathUser.ResolveString(block, resolveObjectMembers: false);
+        PathUser = PathUser.ResolveString(block, isResolveLocalization: false);
+        DefaultPathUser = DefaultPathUser.ResolveString(block, isResolveLocalization: false);
         RequiredUser = RequiredUser.ResolveBool(block);
         OpacityUser = OpacityUser.ResolveInt(block);
     }

@@ -234,7 +234,7 @@ internal class ItemStackOptions : global::JaltaNor.FlexRenderer.Models.Base.Bloc
                     CurrentItemIndex = i,
                     CurrentItem =   collection[i],                  
                 };
-                cloneBlock.InitOtions();
+                cloneBlock.InitOptions();
                 cloneBlock.Init();
                 innerBlocks[i] = cloneBlock;
             });
@@ -251,7 +251,7 @@ internal class ItemStackOptions : global::JaltaNor.FlexRenderer.Models.Base.Bloc
                     CurrentItem = collection[i],
                 };
 
-                cloneBlock.InitOtions();
+                cloneBlock.InitOptions();
                 cloneBlock.Init();
                 innerBlocks[i] = cloneBlock;
             }

@@ -292,7 +292,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
 
                         UpdateHeaderText(header, col.Header);
 
-                        header.InitOtions();
+                        header.InitOptions();
                         header.Init();
 
                         col.HeaderItem = header;
@@ -380,7 +380,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
                             };
 
 
-                            header.InitOtions();
+                            header.InitOptions();
                             header.Init();
 
 
@@ -487,7 +487,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
 
                         PrepareColumnItem(cell);
 
-                        cell.InitOtions();
+                        cell.InitOptions();
                         cell.Init();
 
 
@@ -536,7 +536,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
 
                         PrepareColumnItem(cell);
 
-                        cell.InitOtions();
+                        cell.InitOptions();
                         cell.Init();
 
 

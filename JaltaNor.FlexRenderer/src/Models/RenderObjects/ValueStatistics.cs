@@ -68,9 +68,9 @@ namespace JaltaNor.FlexRenderer.Models.RenderObjects
         /// </summary>
         public static ValueStatistics FromDataValue(DataValue dataValue)
         {
-            ValueStatistics n = new ValueStatistics();
-            CopyFromDataValue(n, dataValue);
-            return n;
+            ValueStatistics valueStatistics = new ValueStatistics();
+            CopyFromDataValue(valueStatistics, dataValue);
+            return valueStatistics;
         }
 
         /// <summary>

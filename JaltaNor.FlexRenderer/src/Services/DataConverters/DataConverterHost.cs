@@ -47,10 +47,10 @@ public class DataConverterHost
     {
         // A missing or non-numeric length leaves the value untouched instead of failing.
         if(data is null || converterParameter is null) return data;
-        if(!int.TryParse(converterParameter.ToString(), out var maxLenth)) return data;
+        if(!int.TryParse(converterParameter.ToString(), out var maxLength)) return data;
 
         var val = data.ToString();
-        return val!.TruncateLongStringAtWord(maxLenth);
+        return val!.TruncateLongStringAtWord(maxLength);
     }
 
     public object? StringNotEquals(object? data, object? converterParameter)
