@@ -40,7 +40,7 @@ internal class LeagueSettingsRepository : DbRepository<LeagueSetting>
     private async Task UpsertAsync(LeagueSetting item, DatabaseChangeDetails? changeDetails, CancellationToken cancellationToken)
     {
         // Rejected before taking the shared semaphore, so a null item never holds the lock.
-        if (item == null) throw new ArgumentNullException((nameof(item)));
+        if (item == null) throw new ArgumentNullException(nameof(item));
 
         LeagueSetting? existItem;
         // The lookup shares one semaphore with the other database users because a single context

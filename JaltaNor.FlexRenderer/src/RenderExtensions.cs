@@ -140,9 +140,6 @@ namespace JaltaNor.FlexRenderer
 
         public static Image RenderStack(this Block block)
         {
-            int width = block.InnerWidth;
-            int height = block.InnerHeight;
-
             Image image = CreateImage(block);
 
             if (!block.PanelOptions.IsDocking)
@@ -337,9 +334,6 @@ namespace JaltaNor.FlexRenderer
 
         public static Image RenderGrid(this Block block)
         {
-            int width = block.InnerWidth;
-            int height = block.InnerHeight;
-
             Image image = CreateImage(block);
 
             int positionX = block.PaddingLeft;
@@ -377,9 +371,6 @@ namespace JaltaNor.FlexRenderer
 
         public static Image RenderCanvas(this Block block)
         {
-            int width = block.InnerWidth;
-            int height = block.InnerHeight;
-
             Image image = CreateImage(block);
 
             block.Items.RenderItems();
@@ -397,9 +388,6 @@ namespace JaltaNor.FlexRenderer
 
         public static Image RenderTable(this Block block)
         {
-            int width = block.InnerWidth;
-            int height = block.InnerHeight;
-
             Image image = CreateImage(block);
 
             int heightHeader = block.TableOptions.HeaderHeight;

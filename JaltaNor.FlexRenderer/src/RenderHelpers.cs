@@ -67,8 +67,6 @@ namespace JaltaNor.FlexRenderer
         /// </summary>
         public static(float width, float height) GetImageSizesFloat(int origWidth, int origHeight, int scaleWidth, int scaleHeight)
         {
-            var aspectRatio = origWidth / origHeight;
-
             if (scaleWidth == 0 && scaleHeight == 0)
             {
                 return (origWidth, origHeight);
@@ -176,7 +174,7 @@ namespace JaltaNor.FlexRenderer
         /// </summary>
         public static int ToInt(this string value)
         {
-            return Convert.ToInt32(Convert.ToInt32(value.Trim()));
+            return Convert.ToInt32(value.Trim());
         }
 
         public static Image GetImage(string path)
@@ -197,7 +195,7 @@ namespace JaltaNor.FlexRenderer
             // fits is the one returned.
             for (var ch = txt.Length - 1; ch >= 3; ch--)
             {
-                var (txtWidth, txtHeight) = GetTextSizesInt(txtResult, font);
+                var (txtWidth, _) = GetTextSizesInt(txtResult, font);
                 if (txtWidth > maxWidth)
                 {
                     txtResult = txt.Substring(0, ch).Trim() + "...";
@@ -230,7 +228,7 @@ namespace JaltaNor.FlexRenderer
                 {
                     AlphaCompositionMode = PixelAlphaCompositionMode.SrcAtop,
                     ColorBlendingMode = PixelColorBlendingMode.Screen,
-                    BlendPercentage = (float) (colorizeOptions.BlendPercentage / 100f)
+                    BlendPercentage = colorizeOptions.BlendPercentage / 100f
                 }
             }, colorizeOptions.Color));
         }
@@ -316,7 +314,7 @@ namespace JaltaNor.FlexRenderer
             var valueHighRB = Convert.ToByte(Math.Round(valueHigh * 70));
 
             colorR = Convert.ToByte(180 + valueHighRB);
-            colorG = Convert.ToByte(80);
+            colorG = 80;
             colorB = Convert.ToByte(180 + valueHighRB);
 
             return SixLabors.ImageSharp.Color.FromRgba(colorR, colorG, colorB, colorAlpha);

@@ -1551,7 +1551,6 @@ namespace JaltaNor.FlexRenderer.Models
             if (externalOpt != null)
             {
                 defaultOpt.Update(externalOpt);
-                externalOpt = null;
             }
             if (userOpt != null)
                 defaultOpt.Update(userOpt);

@@ -52,9 +52,7 @@ public static class RenderProcessor
 
             layoutNew.Init();
 
-            var image = layoutNew.Render();
-
-            return image;
+            return layoutNew.Render();
         }
     }
 

@@ -25,8 +25,6 @@ namespace JaltaNor.FlexRenderer.Services
 
         private static object SynchObjectFont { get; set; } = new object();
 
-        private static object SynchObjectImage { get; set; } = new object();
-
         private static FontCollection _fontCollection { get; set; } = new FontCollection();
 
         private static ConcurrentDictionary<string, Font> _fontCache { get; set; } = new ConcurrentDictionary<string, Font>();

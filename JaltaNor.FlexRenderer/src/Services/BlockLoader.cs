@@ -43,7 +43,7 @@ internal static class BlockLoader
         foreach (var fileName in fileNames)
         {
             var list = Serializer.Deserialize<List<T>>(fileName);
-            foreach (var item in list.Select(e => e))
+            foreach (var item in list)
             {
                 // A null or empty name is rejected because names key the result; a whitespace-only
                 // name passes this check and trims to an empty key.

@@ -85,46 +85,46 @@ namespace JaltaNor.FlexRenderer.Services
                     // expressions. Types not listed here are skipped without error.
                     switch (dataObject)
                     {
-                        case RenderMetadata d:
+                        case RenderMetadata:
                             AddDataObject("Metadata", dataObject);
                             break;
-                        case SessionRenderObject d:
+                        case SessionRenderObject:
                             AddDataObject("Session", dataObject);
                             break;
-                        case EventRenderObject d:
+                        case EventRenderObject:
                             AddDataObject("Event", dataObject);
                             break;
-                        case SeasonRenderObject d:
+                        case SeasonRenderObject:
                             AddDataObject("Season", dataObject);
                             break;
-                        case StandingsSeasonRenderObject d:
+                        case StandingsSeasonRenderObject:
                             AddDataObject("Standings", dataObject);
                             break;
-                        case LineupsSeasonRenderObject d:
+                        case LineupsSeasonRenderObject:
                             AddDataObject("Lineups", dataObject);
                             break;
-                        case EventsSeasonRenderObject d:
+                        case EventsSeasonRenderObject:
                             AddDataObject("Events", dataObject);
                             break;
-                        case StatisticsHost d:
+                        case StatisticsHost:
                             AddDataObject("Statistics", dataObject);
                             break;
                         // Both driver types share the name "DriverInfo", and both penalty host
                         // types share "Penalties"; AddDataObject keeps the first one, so later
                         // objects under the same name are ignored.
-                        case DriverSessionRenderInfo d:
+                        case DriverSessionRenderInfo:
                             AddDataObject("DriverInfo", dataObject);
                             break;
-                        case DriverRenderInfo d:
+                        case DriverRenderInfo:
                             AddDataObject("DriverInfo", dataObject);
                             break;
-                        case SeasonPenaltiesHostRenderObject d:
+                        case SeasonPenaltiesHostRenderObject:
                             AddDataObject("Penalties", dataObject);
                             break;
-                        case PenaltiesHostRenderObject d:
+                        case PenaltiesHostRenderObject:
                             AddDataObject("Penalties", dataObject);
                             break;
-                        case PenaltyItemRenderObject d:
+                        case PenaltyItemRenderObject:
                             AddDataObject("Penalty", dataObject);
                             break;
                     }
@@ -182,8 +182,7 @@ namespace JaltaNor.FlexRenderer.Services
                         if (string.IsNullOrWhiteSpace(parameter))
                             throw new InvalidDataException("Cannot resolve empty expression");
 
-                        var val = string.Empty;
-                        val = ResolveUsingLocalization(parameter);
+                        var val = ResolveUsingLocalization(parameter);
                         if (val == null)
                             // No localization found, keep the key itself
                             val = parameter;
@@ -863,8 +862,7 @@ namespace JaltaNor.FlexRenderer.Services
                                                                  RegexOptions.CultureInvariant);
                 if (match.Success)
                 {
-                    var valueStrictParse = System.Convert.ToInt32(match.Value);
-                    return valueStrictParse;
+                    return System.Convert.ToInt32(match.Value);
                 }
                 else if (isStrict)
                 {

@@ -35,9 +35,8 @@ internal static class Serializer
         try
         {
             using FileStream stream = new(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            var returnObject = JsonSerializer.Deserialize<T>(stream,
+            return JsonSerializer.Deserialize<T>(stream,
                 new JsonSerializerOptions { Converters = { new ColorJsonConverter() }, ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
-            return returnObject;
         } catch(Exception e)
         {
             // The file path is added to the message; the original exception is kept as the inner

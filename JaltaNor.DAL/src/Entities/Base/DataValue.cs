@@ -33,7 +33,6 @@ namespace JaltaNor.DAL.Entities.Base
             IsSelect = false;
             RawValue = null;
             LogicalType = DataValueType.String;
-            RawValue = null;
             Index = 0;
             Level = 0f;
             Tyres = null;

@@ -259,10 +259,7 @@ internal class ItemStackOptions : global::JaltaNor.FlexRenderer.Models.Base.Bloc
 
         // Every index from 0 is filled by both paths, so reading by index keeps the data order.
         for (var i = 0; i < innerBlocks.Count; i++)
-        {
-            var block2 = innerBlocks[i];
-            block.Items.Add(block2);
-        }
+            block.Items.Add(innerBlocks[i]);
     }
 
     /// <summary>
@@ -271,7 +268,6 @@ internal class ItemStackOptions : global::JaltaNor.FlexRenderer.Models.Base.Bloc
     public override void Update(Base.BlockOptions blockOptions)
     {
         var opt = (ItemStackOptions)blockOptions;
-        if (opt.ItemSourceUser != null) ItemSourceUser = opt.ItemSourceUser;
         if (opt.ItemSourceUser != null) ItemSourceUser = opt.ItemSourceUser;
         if (opt.ItemTemplateUser != null) ItemTemplateUser = opt.ItemTemplateUser;
         if (opt.SortMemberUser != null) SortMemberUser = opt.SortMemberUser;

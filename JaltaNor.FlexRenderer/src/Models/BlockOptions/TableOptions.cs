@@ -405,9 +405,7 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
 
             // Parallel rendering is safe only because each row writes its own key. Columns is read
             // by every thread, and RenderItem writes col.Index to it.
-            var renderInMultiThread = Env.IsMultithreadingInit;
-
-            if (renderInMultiThread)
+            if (Env.IsMultithreadingInit)
             {
 
 
@@ -560,9 +558,6 @@ namespace JaltaNor.FlexRenderer.Models.BlockOptions
         public override void Update(Base.BlockOptions blockOptions)
         {
             var newOptions = (TableOptions)blockOptions;
-
-            if (newOptions.ItemsSourceUser != null)
-                ItemsSourceUser= newOptions.ItemsSourceUser;
 
             if (newOptions.ItemsSourceUser != null)
                 ItemsSourceUser = newOptions.ItemsSourceUser;

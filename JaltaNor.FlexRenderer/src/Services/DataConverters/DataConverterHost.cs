@@ -451,8 +451,7 @@ public class DataConverterHost
         var str = data.ToString();
         var format = converterParameter.ToString();
         // Each "SUB" in the data is replaced by the parameter.
-        var output = str!.Replace("SUB", format);
-        return output;
+        return str!.Replace("SUB", format);
     }
 
     public object? StringFormatReverse(object? data, object? converterParameter)
@@ -462,8 +461,7 @@ public class DataConverterHost
         var format = converterParameter.ToString();
         // Each "SUB" in the parameter is replaced by the data; the roles are the reverse of
         // StringFormat.
-        var output = format!.Replace("SUB", str);
-        return output;
+        return format!.Replace("SUB", str);
     }
 
     /// <summary>
